@@ -62,6 +62,8 @@ public class RCG_UICanvas : MonoBehaviour, DiffuseResponse
             yield return null;
         }
         menuPanel.SetActive(true);
+        if (RCG_DataManager.instance.isSkipStart)
+            HideMenuPanel();
     }
 
     /// <summary>
