@@ -46,12 +46,12 @@ public class RCG_TaskInfo : MonoBehaviour {
         foreach (XmlElement xe in nodeList)
         {
             TaskData t = new TaskData();
-            XmlNodeList chidlNodeList = xe.ChildNodes;
-            t.initPosition = formatVec3(chidlNodeList[0].InnerText);
-            t.initRotate = formatVec3(chidlNodeList[1].InnerText);
-            t.targetPosition = formatVec3(chidlNodeList[2].InnerText);
-            t.time = float.Parse(chidlNodeList[3].InnerText, CultureInfo.InvariantCulture);
-            t.car = int.Parse(chidlNodeList[4].InnerText, CultureInfo.InvariantCulture);
+            XmlNodeList childNodeList = xe.ChildNodes;
+            t.initPosition = formatVec3(childNodeList[0].InnerText);
+            t.initRotate = formatVec3(childNodeList[1].InnerText);
+            t.targetPosition = formatVec3(childNodeList[2].InnerText);
+            t.time = float.Parse(childNodeList[3].InnerText, CultureInfo.InvariantCulture);
+            t.car = int.Parse(childNodeList[4].InnerText, CultureInfo.InvariantCulture);
             tasks.Add(t);
         }
 
